@@ -66,10 +66,7 @@ namespace TRUStoryInstaller
             InstallProgress.Visibility = Visibility.Visible;
             StatusText.Visibility = Visibility.Visible;
 
-            string rootPath = PathTextBox.Text;
-            // Combining with an empty segment returns rootPath unchanged, so the game files land
-            // directly in the folder from the text box.
-            string gameFolderPath = Path.Combine(rootPath, "");
+            string gameFolderPath = PathTextBox.Text;
             string dx9FolderPath = Path.Combine(gameFolderPath, "Fix-DX9");
 
             try
